@@ -1,0 +1,11 @@
+namespace PRIRONOR.Certificates
+{
+    /// <summary>
+    /// Certificate family of a type.
+    /// </summary>
+    public enum CertificateFamily
+    {
+        Calibration,
+        Service
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace PRIRONOR.Certificates.Exceptions
+{
+    /// <summary>
+    /// No certificate type has the requested code.
+    /// </summary>
+    public class CertificateTypeNotFoundException : Exception
+    {
+        public CertificateTypeNotFoundException(string code)
+            : base(ErrorMessages.CertificateTypeNotFound)
+        {
+            Code = code;
+        }
+
+        /// <summary>
+        /// The code that was not found.
+        /// </summary>
+        public string Code { get; }
+    }
+}

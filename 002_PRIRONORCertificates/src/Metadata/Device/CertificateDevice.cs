@@ -1,0 +1,9 @@
+namespace PRIRONOR.Certificates.Metadata.Device
+{
+    /// <summary>
+    /// A device described by a service document.
+    /// </summary>
+    public class CertificateDevice
+    {
+    }
+}
