@@ -10,12 +10,6 @@ namespace PRIRONOR.Certificates.Exceptions
         public CertificateTypeNotFoundException(string code)
             : base(ErrorMessages.CertificateTypeNotFound)
         {
-            Code = code;
         }
-
-        /// <summary>
-        /// The code that was not found.
-        /// </summary>
-        public string Code { get; }
     }
 }
