@@ -42,7 +42,7 @@ namespace PRIRONOR.Certificates.Tests
         [Fact]
         public void PropertyBagIsWrittenAndReadBackAsXml()
         {
-            var bag = new PropertyBag { { "Balance", "XS205" }, { "_range.max", "220 g" } };
+            var bag = new PropertyBag { { "Balance", "XS205" }, { "_range.max", "220 g" }, { "Empty", null } };
 
             var text = new StringWriter();
             using (var writer = XmlWriter.Create(text, new XmlWriterSettings { Indent = true }))
@@ -52,6 +52,7 @@ namespace PRIRONOR.Certificates.Tests
                 writer.WriteEndElement();
             }
             Assert.Contains("<Balance>XS205</Balance>", text.ToString());
+            Assert.Contains("<Empty />", text.ToString());
 
             var read = new PropertyBag();
             using (var reader = XmlReader.Create(new StringReader(text + "")))
@@ -59,7 +60,7 @@ namespace PRIRONOR.Certificates.Tests
                 reader.MoveToContent();
                 read.ReadXml(reader);
             }
-            Assert.Equal(bag.OrderBy(p => p.Key), read.OrderBy(p => p.Key));
+            Assert.Equal(bag.Where(p => p.Value != null).OrderBy(p => p.Key), read.OrderBy(p => p.Key));
 
             var empty = new PropertyBag();
             using (var reader = XmlReader.Create(new StringReader("<properties />")))

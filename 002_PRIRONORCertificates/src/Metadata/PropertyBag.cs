@@ -58,8 +58,13 @@ namespace PRIRONOR.Certificates.Metadata
                 {
                     case XmlNodeType.Element:
                         // For an entry with no text node no value is stored, so an empty element
-                        // is dropped on reading.
+                        // is dropped on reading; <key /> has no end tag, so it ends the entry here.
                         key = reader.Name;
+                        if (reader.IsEmptyElement)
+                        {
+                            reader.Read();
+                            return;
+                        }
                         break;
                     case XmlNodeType.Text:
                         // Text that comes before any element name cannot be given a key and is
