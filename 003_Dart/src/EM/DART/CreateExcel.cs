@@ -175,7 +175,7 @@ namespace EM.DART
                 // whatever was filled in before the error.
                 excel.Save();
                 excel.Dispose();
-                notifications.Notify(string.Format("Excel File Created:{0}", excel.File), (0, 0));
+                notifications.Notify(string.Format("Excel File Created:{0}", fiOut), (0, 0));
                 transformedDatas = null;
             }
         }
