@@ -23,19 +23,18 @@ namespace PRIRONOR.Certificates.Building.Xml.Builder
         /// <inheritdoc />
         public IDictionary<string, ICertificateType> LoadCertificateTypes()
         {
-            var definitions = _reader.Read().Root.Elements("certificateType").ToList();
+            var built = _reader.Read().Root.Elements("certificateType")
+                .Select(definition => (definition, type: Build(definition)))
+                .ToList();
             var types = new Dictionary<string, ICertificateType>();
 
-            foreach (var definition in definitions)
+            foreach (var (_, type) in built)
             {
-                var type = Build(definition);
                 types.Add(type.Code.ToUpperInvariant(), type);
             }
 
-            foreach (var definition in definitions)
+            foreach (var (definition, type) in built)
             {
-                var type = types[((string)definition.Attribute("code")).ToUpperInvariant()];
-
                 if (definition.Attribute("sampleFor") != null)
                 {
                     type.SetAsSampleFor(Parent(types, definition, "sampleFor"));
