@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Threading.Tasks;
 using DaCore.Configuration;
 using Dart;
 using Dart.EM.DART;
@@ -16,6 +17,8 @@ using EM.DART;
 using EM.SDW;
 using Microsoft.Practices.ServiceLocation;
 using MT.SDS.Client;
+using MT.SDS.Client.Models;
+using MT.SDS.Client.Query;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -173,6 +176,35 @@ namespace DaRT.Tests
 
             Assert.Equal(new[] { "Search Documents Error", "Downloading Documents Failed" },
                 notifications.Select(notification => notification.Trim()));
+
+            // Six CAL documents in pages of two: a store that reports 7 and answers a fourth page empty, or whose total
+            // drops to 3 after the second page, fails the query too.
+            foreach (var store in new[] { new MisreportingStore(7, 7, 7, 7), new MisreportingStore(6, 3) })
+                Assert.False(new SDSRequestRunner(store, Bootstrap.Resolve<ISDSErrorHandlerFactory>(), Bootstrap.Resolve<IDartSettings>())
+                    .RunDocumentsRequest(new DocumentFilterModel { DocumentType = "CAL" }, out _));
+        }
+
+        /// <summary>
+        /// The sample store, but reporting the given totals one query after another, and failing once they run out.
+        /// </summary>
+        private class MisreportingStore : ISdsClient
+        {
+            private readonly ISdsClient _store = new SdsClient("SampleStore");
+            private readonly Queue<uint> _totals;
+
+            public MisreportingStore(params uint[] totals)
+            {
+                _totals = new Queue<uint>(totals);
+            }
+
+            public Task<DocumentsQueryResponse> QueryDocuments(QueryRequest query)
+            {
+                var total = _totals.Dequeue();
+                return Task.FromResult(new DocumentsQueryResponse(total, _store.QueryDocuments(query).Result.Documents));
+            }
+
+            public Task<DocumentFileContent> GetDocumentFileContent(string documentId, string role) =>
+                _store.GetDocumentFileContent(documentId, role);
         }
 
         [Fact]

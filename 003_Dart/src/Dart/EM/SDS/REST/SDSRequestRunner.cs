@@ -30,19 +30,21 @@ namespace Dart.EM.SDS.REST
         /// <summary>
         /// Collects every match into one read-only list, fetched in pages of SearchPageSize and
         /// ordered by creation time. If any page fails it returns false with result null, and pages
-        /// already fetched are dropped.
+        /// already fetched are dropped. It also returns false when a page comes back empty before the
+        /// total is reached, or the total drops below the count received.
         /// </summary>
         public bool RunDocumentsRequest(DocumentFilterModel filters, out IReadOnlyCollection<ISdsDocument> result)
         {
             result = null;
             uint currentOffset = 0;
             uint totalCount = 0;
+            uint pageCount = 0;
 
             var documents = new List<ISdsDocument>();
 
             // Each page starts at the count received so far. For example, page size 50 and total
             // 120 give offsets 0, 50 and 100. With no matches the first page reports total 0 and
-            // the loop stops after one call.
+            // the loop stops after one call, as it does after an empty page.
             do
             {
                 var queryBuilder = GetQueryBuilder(filters, currentOffset);
@@ -54,7 +56,8 @@ namespace Dart.EM.SDS.REST
                     var response = _sdsClient.QueryDocuments(queryBuilder.Build()).Result;
 
                     totalCount = response.Total;
-                    currentOffset += (uint)response.Documents.Count;
+                    pageCount = (uint)response.Documents.Count;
+                    currentOffset += pageCount;
                     documents.AddRange(response.Documents);
                 }
                 catch (AggregateException e)
@@ -62,11 +65,11 @@ namespace Dart.EM.SDS.REST
                     _documentsErrorHandler.HandleException(e);
                     return false;
                 }
-            } while (currentOffset != totalCount);
+            } while (pageCount > 0 && currentOffset < totalCount);
 
             result = new System.Collections.ObjectModel.ReadOnlyCollection<ISdsDocument>(documents);
 
-            // Always true at this point, because the loop only exits when the counts match.
+            // False when the store stopped short of its total or the total dropped below the count received.
             return currentOffset == totalCount;
         }
 
