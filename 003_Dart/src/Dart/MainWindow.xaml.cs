@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Diagnostics;
 using OfficeOpenXml;
 using OfficeOpenXml.DataValidation;
+using Dart.EM.Logging.Serilog;
 using Dart.EM.Logging.UI;
 using System.Collections.ObjectModel;
 using EM.DART;
@@ -27,7 +28,7 @@ namespace Dart
         private DaRT.Bootstrap bootstrap;
         /// <summary>
         /// Search gate: 0 means idle and 1 means a search is running. It is set in DoSearchWork and
-        /// reset when that method ends.
+        /// reset when that method ends, also by an exception.
         /// </summary>
         private static int _counter = 0;
         private readonly IProgressNotifications _notifications;
@@ -207,28 +208,39 @@ namespace Dart
             // running, and this one is dropped.
             if (Interlocked.CompareExchange(ref _counter, 1, 0) == 1) return;
 
-            _notifications.Notify(Properties.Resources.StartingRetrivalProcess, (0, 0));
-            Dart.EM.SDS.REST.IDataProcess dp = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dart.EM.SDS.REST.IDataProcess>();
+            try
+            {
+                _notifications.Notify(Properties.Resources.StartingRetrivalProcess, (0, 0));
+                Dart.EM.SDS.REST.IDataProcess dp = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dart.EM.SDS.REST.IDataProcess>();
 
-            // Get "transformer"
-            ITransform transformer = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ITransform>();
+                // Get "transformer"
+                ITransform transformer = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ITransform>();
 
-            var ds = filter;
-            var doc = ds.DocumentType;
-            // The stylesheet must be loaded before the search, because the results are transformed
-            // during SearchSDSV2.
-            transformer.GetTransformFilePath(doc);
+                var ds = filter;
+                var doc = ds.DocumentType;
+                // The stylesheet must be loaded before the search, because the results are transformed
+                // during SearchSDSV2.
+                transformer.GetTransformFilePath(doc);
 
-            // Perform search
-            List<TransformedData> results = dp.SearchSDSV2(ds);
-            _notifications.Notify(Properties.Resources.EndedRetrivalProcess, (0, 0));
-            // If we got something back, do the Excel
+                // Perform search
+                List<TransformedData> results = dp.SearchSDSV2(ds);
+                _notifications.Notify(Properties.Resources.EndedRetrivalProcess, (0, 0));
+                // If we got something back, do the Excel
 
-            if (results.Count > 0)
-                CreateExcel.CreateExcelNow(results, ds, _notifications);
-            
-            this.Dispatcher.BeginInvoke(new Action(() => btnSearch.IsEnabled = true));
-            _counter = 0;
+                if (results.Count > 0)
+                    CreateExcel.CreateExcelNow(results, ds, _notifications);
+            }
+            catch (Exception ex)
+            {
+                // Logged and shown here, because the task that runs this method is never observed.
+                bootstrap.Resolve<ILogFactory>().Get().Error(ex, Properties.Resources.GlobalUnexpectedError);
+                _notifications.Notify(Properties.Resources.GlobalUnexpectedError);
+            }
+            finally
+            {
+                this.Dispatcher.BeginInvoke(new Action(() => btnSearch.IsEnabled = true));
+                _counter = 0;
+            }
         }
 
 
