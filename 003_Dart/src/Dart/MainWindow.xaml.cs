@@ -60,8 +60,8 @@ namespace Dart
             } else {
                 Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dart.EM.DART.ICache>().CleanCacheFiles(transformCacheCleanupDays);
             }
-            // Search starts disabled in Window_Loaded and is enabled only by
-            // cboDocTypes_SelectionChanged.
+            // Search starts disabled in Window_Loaded and is enabled only while a document type,
+            // not the placeholder, is selected.
             Loaded += Window_Loaded;
             // XAML bindings to documentTypes, languageTypes and the selected items resolve against
             // this window.
@@ -238,7 +238,7 @@ namespace Dart
             }
             finally
             {
-                this.Dispatcher.BeginInvoke(new Action(() => btnSearch.IsEnabled = true));
+                this.Dispatcher.BeginInvoke(new Action(() => btnSearch.IsEnabled = cboDocTypes.SelectedIndex > 0));
                 _counter = 0;
             }
         }
@@ -257,7 +257,8 @@ namespace Dart
 
         private void cboDocTypes_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            btnSearch.IsEnabled = true;
+            // The placeholder at index 0 has no ToolTip for btnSearch_Click to read.
+            btnSearch.IsEnabled = cboDocTypes.SelectedIndex > 0;
         }
     }
 }
