@@ -171,7 +171,7 @@ namespace Dart
                     var ctrl = cntrls[cb];
                     if (ctrl is ComboBoxItem)
                     {
-                        properties.Add(((ComboBoxItem)ctrl).ToolTip.ToString(), ((ComboBoxItem)ctrl).Name.Replace("__","-"));
+                        properties.Add(ctrl.ToolTip.ToString(), ctrl.Name.Replace("__","-"));
 
                     }
                     else if (cb.Name == "chkLanguage")
@@ -180,16 +180,16 @@ namespace Dart
                     }
                     else if (ctrl is ComboBox)
                     {
-                        properties.Add(((ComboBox)ctrl).ToolTip.ToString(), ((ComboBox)ctrl).Text);
+                        properties.Add(ctrl.ToolTip.ToString(), ((ComboBox)ctrl).Text);
                     }
                     else if (ctrl is DatePicker)
                     {
                         // DatePicker.Text is culture-formatted display text, and it is empty when
                         // no date is picked.
-                        properties.Add(((DatePicker)ctrl).ToolTip.ToString(), ((DatePicker)ctrl).Text);
+                        properties.Add(ctrl.ToolTip.ToString(), ((DatePicker)ctrl).Text);
                     }
                     else
-                        properties.Add(((TextBox)ctrl).ToolTip.ToString(), ((TextBox)ctrl).Text);
+                        properties.Add(ctrl.ToolTip.ToString(), ((TextBox)ctrl).Text);
                 }
 
             }
