@@ -216,19 +216,17 @@ namespace Dart
                 // Get "transformer"
                 ITransform transformer = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ITransform>();
 
-                var ds = filter;
-                var doc = ds.DocumentType;
                 // The stylesheet must be loaded before the search, because the results are transformed
                 // during SearchSDSV2.
-                transformer.GetTransformFilePath(doc);
+                transformer.GetTransformFilePath(filter.DocumentType);
 
                 // Perform search
-                List<TransformedData> results = dp.SearchSDSV2(ds);
+                List<TransformedData> results = dp.SearchSDSV2(filter);
                 _notifications.Notify(Properties.Resources.EndedRetrivalProcess, (0, 0));
                 // If we got something back, do the Excel
 
                 if (results.Count > 0)
-                    CreateExcel.CreateExcelNow(results, ds, _notifications);
+                    CreateExcel.CreateExcelNow(results, filter, _notifications);
             }
             catch (Exception ex)
             {
