@@ -74,8 +74,8 @@ namespace Dart
             documentTypes.Add(docType);
             selectedDocType = docType;
             //Load the CertificateConfiguration into the dropdown
-            var xCertificateConfiguration = DaCore.Configuration.DaConfiguration.Instance.CertificateConfiguration;
-            foreach (var cert in xCertificateConfiguration.GUICertificatesConfiguration().OrderBy(x => x.Description))
+            var certificateConfiguration = DaCore.Configuration.DaConfiguration.Instance.CertificateConfiguration;
+            foreach (var cert in certificateConfiguration.GUICertificatesConfiguration().OrderBy(x => x.Description))
             {
                 // FrameworkElement.Name accepts only identifier characters, so '-' is stored as
                 // "__" and restored in btnSearch_Click. For example, "A-B" becomes "A__B" and then
@@ -88,8 +88,8 @@ namespace Dart
                 });
             }
             //Load the Language Definitions into the Dropdown
-            var xLang = bootstrap.Resolve<DaRT.Models.ILanguageDefReader>().GetLanguages();
-            foreach (var lang in xLang)
+            var languages = bootstrap.Resolve<DaRT.Models.ILanguageDefReader>().GetLanguages();
+            foreach (var lang in languages)
             {
                 var item = new ComboBoxItem() { Name = lang.Code, Content = lang.Description };
                 languageTypes.Add(item);
