@@ -30,7 +30,7 @@ namespace Dart
         /// Search gate: 0 means idle and 1 means a search is running. It is set in DoSearchWork and
         /// reset when that method ends, also by an exception.
         /// </summary>
-        private static int _counter = 0;
+        private static int _searchGate = 0;
         private readonly IProgressNotifications _notifications;
         public ComboBoxItem selectedDocType { get; set; }
         public ComboBoxItem selectedLangType { get; set; }
@@ -193,7 +193,7 @@ namespace Dart
                 }
 
             }
-            // Disabling the button blocks a second click while the task is queued. _counter guards
+            // Disabling the button blocks a second click while the task is queued. _searchGate guards
             // the work itself.
             btnSearch.IsEnabled = false;
             DocumentFilterModel filter = DocumentFilterModel.FromPropertyDictionary(properties);
@@ -206,7 +206,7 @@ namespace Dart
         {
             // CompareExchange returns the previous value. A result of 1 means another search is
             // running, and this one is dropped.
-            if (Interlocked.CompareExchange(ref _counter, 1, 0) == 1) return;
+            if (Interlocked.CompareExchange(ref _searchGate, 1, 0) == 1) return;
 
             try
             {
@@ -237,7 +237,7 @@ namespace Dart
             finally
             {
                 this.Dispatcher.BeginInvoke(new Action(() => btnSearch.IsEnabled = cboDocTypes.SelectedIndex > 0));
-                _counter = 0;
+                _searchGate = 0;
             }
         }
 
