@@ -65,7 +65,7 @@ namespace PRIRONOR.Certificates
             // The postfix is appended without validation, so it may itself contain the separator.
             if (!string.IsNullOrEmpty(request.Postfix))
             {
-                sb.Append("-").Append(request.Postfix);
+                sb.Append(PartsSeparator).Append(request.Postfix);
             }
 
             return sb.ToString();
